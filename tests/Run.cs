@@ -28,3 +28,19 @@ static class Run
 		Assert.DoesNotContain(Engine.log, line => line.StartsWith("exception"));
 	}
 }
+
+static class Saved
+{
+	/// <summary>A saved game whose team is already confirmed.</summary>
+	public static void Team(string code, int index)
+	{
+		PlayerPrefs.SetInt("team_select", 1);
+		PlayerPrefs.SetString("player_teamname", code);
+		PlayerPrefs.SetInt("player_team", index);
+	}
+
+	public static GameObject Find(string name)
+	{
+		return Engine.sceneObjects.First(o => o.name == name);
+	}
+}
