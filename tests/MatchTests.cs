@@ -10,7 +10,7 @@ public class MatchTests
 	static string CupMatch()
 	{
 		Run.Begin("main");
-		Saved.Team("AUS", 1);
+		Run.Team("AUS", 1);
 		return Run.Do("click Tournament", "click SuperEight", "click IND");
 	}
 
@@ -149,13 +149,13 @@ public class MatchTests
 	{
 		Run.Begin("main");
 		Run.Do("toggle Batter1", "click QuickPlay", "wait 4.1");
-		GameObject ball = Saved.Find("ball(Clone)");
+		GameObject ball = Run.Find("ball(Clone)");
 		Vector2 start = ball.GetComponent<Rigidbody2D>().velocity * (1 / 7f);
 		Assert.InRange(start.x, -2.9f, -2.6f);
 		Assert.InRange(start.y, -0.9f, -0.1f);
 
 		Run.Do("click Hit");
-		GameObject one = Saved.Find("1");
+		GameObject one = Run.Find("1");
 		Vector2 normal = ((Vector2)(ball.transform.position - one.transform.position)).normalized;
 		Engine.Collide(ball, one);
 		Vector2 after = ball.GetComponent<Rigidbody2D>().velocity;
@@ -164,7 +164,7 @@ public class MatchTests
 
 		Engine.Collide(ball, GameObject.FindGameObjectWithTag("Player"));
 		Assert.Equal(after, ball.GetComponent<Rigidbody2D>().velocity);
-		Engine.Collide(ball, Saved.Find("2"));
+		Engine.Collide(ball, Run.Find("2"));
 		Assert.Equal(9, Length(ball.GetComponent<Rigidbody2D>().velocity), 3);
 		Run.NoException();
 	}

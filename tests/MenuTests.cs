@@ -24,7 +24,7 @@ public class MenuTests
 	public void Super_Eight_league_lets_only_the_next_opponent_be_pressed_and_Back_clears_it()
 	{
 		Run.Begin("main");
-		Saved.Team("AUS", 1);
+		Run.Team("AUS", 1);
 		PlayerPrefs.SetInt("team", 2);
 		string page = Run.Do("click Tournament", "click SuperEight");
 		Assert.DoesNotContain("Button AUS", page);
@@ -37,7 +37,7 @@ public class MenuTests
 		Assert.Contains("Text heading: Super Eight Cup", Run.Do("click NZ"));
 		Assert.Equal("NZ", maenu.opponent_team);
 		Run.Do("click Home", "click Tournament", "click SuperEight", "click Back");
-		Saved.Find("PlayCup").GetComponent<Button>().onClick();
+		Run.Find("PlayCup").GetComponent<Button>().onClick();
 		Run.Do("wait 0.1");
 		Assert.Equal("main", Engine.scene);
 		Run.NoException();
@@ -47,7 +47,7 @@ public class MenuTests
 	public void Super_Eight_semis_are_drawn_once_and_kept_and_the_final_is_one_of_them()
 	{
 		Run.Begin("main");
-		Saved.Team("AUS", 1);
+		Run.Team("AUS", 1);
 		PlayerPrefs.SetInt("team", 6);
 		PlayerPrefs.SetInt("allteam", 1);
 		PlayerPrefs.SetInt("semi", 1);
@@ -73,7 +73,7 @@ public class MenuTests
 	public void Buying_a_cup_takes_15000_coins_and_unlocks_it_and_fewer_coins_change_nothing()
 	{
 		Run.Begin("main");
-		Saved.Team("AUS", 1);
+		Run.Team("AUS", 1);
 		PlayerPrefs.SetInt("coins", 14999);
 		string poor = Run.Do("click Tournament", "click BuyVictorious");
 		Assert.Contains("Text coins: 14999", poor);
@@ -85,7 +85,7 @@ public class MenuTests
 		Assert.Contains("Button Victorious\n", bought);
 		Assert.DoesNotContain("BuyVictorious", bought);
 		Assert.Contains("Text coins: 0", Run.Do("click BuyDynamo"));
-		Assert.True(Saved.Find("Dynamocode").GetComponent<dynamo>().enabled);
+		Assert.True(Run.Find("Dynamocode").GetComponent<dynamo>().enabled);
 		Run.NoException();
 	}
 
@@ -93,7 +93,7 @@ public class MenuTests
 	public void Victorious_and_Dynamo_cups_run_their_own_brackets()
 	{
 		Run.Begin("main");
-		Saved.Team("WI", 2);
+		Run.Team("WI", 2);
 		PlayerPrefs.SetInt("victorious", 1);
 		PlayerPrefs.SetInt("dynamo", 1);
 		PlayerPrefs.SetInt("vteam", 10);

@@ -27,10 +27,7 @@ static class Run
 	{
 		Assert.DoesNotContain(Engine.log, line => line.StartsWith("exception"));
 	}
-}
 
-static class Saved
-{
 	/// <summary>A saved game whose team is already confirmed.</summary>
 	public static void Team(string code, int index)
 	{

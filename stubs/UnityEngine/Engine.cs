@@ -224,7 +224,10 @@ namespace UnityEngine
 			bool more = false;
 			Guard(routine.owner.GetType().Name + " coroutine", () => more = routine.body.MoveNext());
 			if (!more)
+			{
 				routines.Remove(routine);
+				return;
+			}
 			routine.nextFrame = !(routine.body.Current is WaitForSeconds);
 			routine.frame = frames;
 			if (routine.body.Current is WaitForSeconds wait)

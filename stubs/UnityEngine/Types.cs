@@ -55,8 +55,7 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		/// <summary>The start may seed it, so that runs repeat.</summary>
-		public static System.Random source = new System.Random();
+		static readonly System.Random source = new System.Random();
 		public static int Range(int min, int max) { return max <= min ? min : source.Next(min, max); }
 		public static float Range(float a, float b) { return a + (float)source.NextDouble() * (b - a); }
 	}
