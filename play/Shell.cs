@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
@@ -50,14 +51,8 @@ public static class Shell
 			Frame(() => toggle.isOn = !toggle.isOn);
 			break;
 		case "ball":
-			GameObject ball = null, other = null;
-			foreach (GameObject o in Engine.sceneObjects)
-				if (o.GetComponent<Rigidbody2D>() != null)
-					ball = o;
-			foreach (GameObject o in Engine.sceneObjects)
-				if (other == null && o.name == name && o.activeInHierarchy)
-					other = o;
-			other = other ?? GameObject.FindGameObjectWithTag(name);
+			GameObject ball = Engine.sceneObjects.LastOrDefault(o => o.GetComponent<Rigidbody2D>() != null);
+			GameObject other = Find<Transform>(name)?.gameObject ?? GameObject.FindGameObjectWithTag(name);
 			if (ball == null)
 				return "no ball in play\n";
 			if (other == null)
@@ -82,12 +77,10 @@ public static class Shell
 			Engine.Frame();
 	}
 
-	static T Find<T>(string name) where T : Behaviour
+	/// <summary>That component of the first active object of that name that has one.</summary>
+	static T Find<T>(string name) where T : Component
 	{
-		foreach (GameObject o in Engine.sceneObjects)
-			if (o.name == name && o.activeInHierarchy && o.GetComponent<T>() != null)
-				return o.GetComponent<T>();
-		return null;
+		return Engine.sceneObjects.FirstOrDefault(o => o.name == name && o.activeInHierarchy && o.GetComponent<T>() != null)?.GetComponent<T>();
 	}
 
 	public static string Screen()
