@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -12,7 +11,6 @@ public static class Scenes
 	public static readonly string[] superEight = { "IND", "AUS", "WI", "NZ", "ENG", "SL", "PAK", "SA" };
 	public static readonly string[] victoriousTeams = { "IND", "WI", "NZ", "SL", "PAK", "AUS", "ENG", "SA", "CD", "BAN", "NEL", "SC" };
 	public static readonly string[] dynamoTeams = { "IND", "WI", "NZ", "SL", "PAK", "AUS", "ENG", "SA", "CD", "BAN", "NEL", "SC", "AFG", "IRE", "KNY", "ZIM" };
-	public static readonly List<string> names = new List<string> { "splash", "main", "quick", "game", "main1" };
 
 	public static void Register()
 	{

@@ -13,10 +13,9 @@ public static class Shell
 	public static string Start(string scene)
 	{
 		Scenes.Register();
-		if (!Scenes.names.Contains(scene))
-			return "no scene named " + scene + "\n";
 		logShown = 0;
-		Engine.Begin(scene);
+		if (!Engine.Begin(scene))
+			return "no scene named " + scene + "\n";
 		Engine.Frame();
 		return Screen();
 	}

@@ -32,14 +32,17 @@ namespace UnityEngine
 
 		public static void Register(string name, Action builder) { builders[name] = builder; }
 
-		/// <summary>Starts the program afresh at a scene: saved values are read again, statics of the scripts stay.</summary>
-		public static void Begin(string name)
+		/// <summary>Starts the program afresh at a scene, where one of that name is registered: saved values are read again, statics of the scripts stay.</summary>
+		public static bool Begin(string name)
 		{
+			if (!builders.ContainsKey(name))
+				return false;
 			log.Clear();
 			time = scaledTime = fixedTime = 0;
 			Time.timeScale = 1;
 			PlayerPrefs.Reload();
 			Build(name);
+			return true;
 		}
 
 		static void Build(string name)
