@@ -105,6 +105,11 @@ public class dynamo : MonoBehaviour
 					if (PlayerPrefs.GetString ("dsemiteam2") == string.Empty) 
 					{
 						int rand = UnityEngine.Random.Range(0,6);
+						// Draws again while the first semi-final opponent comes up, so the two semis differ.
+						while (rand < opponent_btn.Length && opponent_btn[rand].name == PlayerPrefs.GetString ("dsemiteam1")) 
+						{
+							rand = UnityEngine.Random.Range(0,6);
+						}
 						for (int i = 0; i < opponent_btn.Length; i++) 
 						{
 							if (i == rand) 

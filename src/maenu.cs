@@ -136,6 +136,11 @@ public class maenu : MonoBehaviour
 						if (PlayerPrefs.GetString ("semiteam2") == string.Empty) 
 						{
 							int rand = UnityEngine.Random.Range(0,6);
+							// Draws again while the first semi-final opponent comes up, so the two semis differ.
+							while (rand < opponent_btn.Length && opponent_btn[rand].name == PlayerPrefs.GetString ("semiteam1")) 
+							{
+								rand = UnityEngine.Random.Range(0,6);
+							}
 							for (int i = 0; i < opponent_btn.Length; i++) 
 							{
 								if (i == rand) 

@@ -77,6 +77,10 @@ public class victorious : MonoBehaviour {
 				if (PlayerPrefs.GetInt ("vsemi") >= 2) {
 					if (PlayerPrefs.GetString ("vsemiteam2") == "") {
 						int random = Random.Range (0, 6);
+						// Draws again while the first semi-final opponent comes up, so the two semis differ.
+						while (random < opponent_btn.Length && opponent_btn [random].name == PlayerPrefs.GetString ("vsemiteam1")) {
+							random = Random.Range (0, 6);
+						}
 						for (int i = 0; i < opponent_btn.Length; i++) {
 							if (i == random) {
 								PlayerPrefs.SetString ("vsemiteam2", opponent_btn [i].name);

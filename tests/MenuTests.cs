@@ -70,6 +70,30 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void In_each_cup_the_second_semi_final_is_never_against_the_first_semi_final_opponent()
+	{
+		Run.Begin("main");
+		Run.Team("AUS", 1);
+		foreach (string key in new[] { "", "v", "d" })
+		{
+			PlayerPrefs.SetInt(key + "team", 6);
+			PlayerPrefs.SetInt(key + "allteam", 1);
+			PlayerPrefs.SetInt(key + "semi", 2);
+		}
+		PlayerPrefs.SetInt("victorious", 1);
+		PlayerPrefs.SetInt("dynamo", 1);
+		for (int draw = 0; draw < 40; draw++)
+			foreach (var (key, cup) in new[] { ("", "SuperEight"), ("v", "Victorious"), ("d", "Dynamo") })
+			{
+				PlayerPrefs.SetString(key + "semiteam2", "");
+				Shell.Start("main");
+				Run.Do("click Tournament", "click " + cup);
+				Assert.NotEqual(PlayerPrefs.GetString(key + "semiteam1"), PlayerPrefs.GetString(key + "semiteam2"));
+			}
+		Run.NoException();
+	}
+
+	[Fact]
 	public void Buying_a_cup_takes_15000_coins_and_unlocks_it_and_fewer_coins_change_nothing()
 	{
 		Run.Begin("main");
