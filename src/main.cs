@@ -74,17 +74,17 @@ public class main : MonoBehaviour
 		{
 			hit_ball = true;
 			// The upper bound is exclusive, so one of three swing animations is picked at random.
-			int ink = UnityEngine.Random.Range (0, 3);
-			if (ink == 0) 
+			int swing = UnityEngine.Random.Range (0, 3);
+			if (swing == 0) 
 			{
 				player.GetComponent<Animator> ().Play ("hit");
 			}
 
-			if (ink == 1) 
+			if (swing == 1) 
 			{
 				player.GetComponent<Animator> ().Play ("six");
 			}
-			if (ink == 2) 
+			if (swing == 2) 
 			{
 				player.GetComponent<Animator> ().Play ("take");
 			}
