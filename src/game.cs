@@ -36,10 +36,10 @@ public class game : MonoBehaviour
 		else
 		{
 			Vector3 norm = col.contacts [0].normal;
-			Vector3 v2 = velocity.normalized;
+			Vector3 direction = velocity.normalized;
 			// A mirror bounce keeps the speed fixed. With speed 9, any bounce leaves the ball at
 			// magnitude 9.
-			Vector3 R = Vector3.Reflect (v2, norm).normalized;
+			Vector3 R = Vector3.Reflect (direction, norm).normalized;
 
 			GetComponent<Rigidbody2D>().velocity = new Vector2 (R.x, R.y) * speed;
 		}
